@@ -67,6 +67,9 @@ namespace IXRETRA
                 Microsoft.Office.Interop.Excel.Worksheet HSws = (Microsoft.Office.Interop.Excel.Worksheet)x.Worksheets[1];
                 for (int i = 0; i < HSpath.Count; i++)
                 {
+                    Microsoft.Office.Interop.Excel.Workbook wb = x.Workbooks.Open(HSpath[i]);
+                    wb.Worksheets.Copy(Type.Missing, HSwb.Worksheets[HSwb.Worksheets.Count]);
+                    wb.Close(false);
                 }
 
                 return HSwb;

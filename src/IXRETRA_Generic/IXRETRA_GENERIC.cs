@@ -1309,7 +1309,7 @@ http://www.jword.jp/install/agreement.htm"
                 return Interaction.InputBox(message, "", defaultinput);
             }
 
-            public static string fileTOtext(string path, string err)
+            public static string fileTOtext(string path, string err = "")
             {
                 StreamReader sr = null;
                 try
