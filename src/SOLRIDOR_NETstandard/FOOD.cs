@@ -98,16 +98,16 @@ namespace SOLRIDOR_NETstandard
         public static bool add_dish(ref textbag master, int code_newINTMIN, dish HSdish)
         {
             if (HSdish == null || string.IsNullOrEmpty(HSdish.name)) return false;
-            textbag bag = master;
-            int code = code_newINTMIN != int.MinValue ? code_newINTMIN : master.rows.Count == 0 ? 1 : master.rows.Keys.Last() + 1;
-            if (master.rows.ContainsKey(code)) return false;
+            textbag bag = master;//ラムダ式ではrefを使えない
+            int code = code_newINTMIN != int.MinValue ? code_newINTMIN : bag.rows.Count == 0 ? 1 : bag.rows.Keys.Last() + 1;
+            if (bag.rows.ContainsKey(code)) return false;
 
-            List<string> row = master.title.Select(t => "").ToList();
-            row[master.keycolumn] = code.ToString();
-            row[master.column("料理名")] = HSdish.name;
-            row[master.column("食品")] = string.Join(bag.outkugiri2
+            List<string> row = bag.title.Select(t => "").ToList();
+            row[bag.keycolumn] = code.ToString();
+            row[bag.column("料理名")] = HSdish.name;
+            row[bag.column("食品")] = string.Join(bag.outkugiri2
                 , HSdish.foods.Select(f => f.code + bag.outkugiri + f.grams.ToString(CultureInfo.InvariantCulture)));
-            master.rows[code] = row;
+            bag.rows[code] = row;
             HSdish.code = code;
             return true;
         }
