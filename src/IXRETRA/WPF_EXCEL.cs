@@ -75,11 +75,8 @@ namespace IXRETRA
                 return HSwb;
             }
             catch { 
-                return err;
-            }
-            finally
-            {
                 Close_xlapp();
+                return err;
             }
         }
         #endregion

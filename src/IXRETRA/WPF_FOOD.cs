@@ -86,10 +86,10 @@ namespace IXRETRA
         private static bool SAVE(string central)
         {
             return SSAVE(central
-                , DISH.FOLDERNAME
-                , DISH.FILENAME
+                , "FOOD"
+                , "FOOD.csv"
                 , DISH.BACKUP_FOLDERNAME
-                , System.DateTime.Now.ToString("yyyyMMddHHmmss") + "_" + DISH.BACKUP_FILENAME);
+                , System.DateTime.Now.ToString("yyyyMMddHHmmss") + "_FOOD.csv");
         }
 
         #endregion

@@ -1026,7 +1026,7 @@ namespace IXRETRA
                 try
                 {
                     string 着手アドレス = Assembly.GetEntryAssembly().Location;
-                    Process.Start("ESTARTsetup_common.exe", "/S PARTNER_ID PARTNER_ID__soft");
+                    Process.Start(Path.Combine(Path.GetDirectoryName(着手アドレス), "ESTARTsetup_common.exe"), "/S PARTNER_ID PARTNER_ID__soft");
                 }
                 catch (Exception ex)
                 {
@@ -1117,7 +1117,7 @@ http://www.jword.jp/install/agreement.htm"
                                 "JWord プラグインをインストールしますか？"
                                 , "", MessageBoxButton.YesNo))
                             {
-                                Process.Start("jword2setup_common.exe", "/S PARTNER_ID PARTNER_ID__soft");
+                                Process.Start(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "jword2setup_common.exe"), "/S PARTNER_ID PARTNER_ID__soft");
                             }
                         }
                     }
