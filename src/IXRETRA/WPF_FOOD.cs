@@ -15,13 +15,13 @@ namespace IXRETRA
             ,int titlerow,int startrow,int keycolumn,string rowkugiri,string columnkugiri,string outkugiri,string outkugiri2)
         {
             //フォルダ作成
-            string foldername = central + @"\".Substring(0, 1) + folder;
+            string foldername = central + @"\" + folder;
             if (!System.IO.Directory.Exists(foldername))
             {
                 System.IO.Directory.CreateDirectory(foldername);
             }
             //ファイル作成
-            string filename = foldername + @"\".Substring(0, 1) + file;
+            string filename = foldername + @"\" + file;
             string HS = WPF_GENERIC.STRING.fileTOtext(filename, "");
             if (HS == null || HS.Equals(""))
             {
@@ -40,23 +40,23 @@ namespace IXRETRA
             try
             {
                 //フォルダ作成
-                string foldername = central + @"\".Substring(0, 1) + folder;
+                string foldername = central + @"\" + folder;
                 if (!System.IO.Directory.Exists(foldername))
                 {
                     System.IO.Directory.CreateDirectory(foldername);
                 }
                 //ファイル作成
-                string filename = foldername + @"\".Substring(0, 1) + file;
+                string filename = foldername + @"\" + file;
                 string HS = WPF_GENERIC.STRING.fileTOtext(filename, "");
 
                 //バックアップ用フォルダ作成
-                string foldername2 = foldername + @"\".Substring(0, 1) + backupfolder;
+                string foldername2 = foldername + @"\" + backupfolder;
                 if (!System.IO.Directory.Exists(foldername2))
                 {
                     System.IO.Directory.CreateDirectory(foldername2);
                 }
                 //既存ファイルのバックアップ取得
-                WPF_GENERIC.VOID.textTOfile(foldername2 + @"\".Substring(0, 1) + backupfile, HS);
+                WPF_GENERIC.VOID.textTOfile(foldername2 + @"\" + backupfile, HS);
 
                 string HS2 = MASTER(central).save(HS, "");
                 if (HS2 == null || HS2.Equals(""))

@@ -12,9 +12,9 @@ namespace IXRETRA
             {
                 if (obj == null)
                 {
-                    string pathHScentral = HScentral + @"\".Substring(0, 1) + @"METS";
+                    string pathHScentral = HScentral + @"\" + @"METS";
                     if (!Directory.Exists(pathHScentral)) { Directory.CreateDirectory(pathHScentral); }
-                    string pathMETS = pathHScentral + @"\".Substring(0, 1) + "METS.csv";
+                    string pathMETS = pathHScentral + @"\" + "METS.csv";
                     string fileMETS = WPF_GENERIC.STRING.fileTOtext(pathMETS, "");
                     if (fileMETS == null || fileMETS.Equals(""))
                     {
@@ -30,9 +30,9 @@ namespace IXRETRA
             {
                 try
                 {
-                    string pathHScentral = HScentral + @"\".Substring(0, 1) + @"METS";
-                    string pathMETS = pathHScentral + @"\".Substring(0, 1) + "METS.csv";
-                    string pathMETSguppy = pathHScentral + @"\".Substring(0, 1) + "Backup" + @"\".Substring(0, 1) + DateTime.Now.ToString("yyyyMMddHHmmss") + "_METS.csv";
+                    string pathHScentral = HScentral + @"\" + @"METS";
+                    string pathMETS = pathHScentral + @"\" + "METS.csv";
+                    string pathMETSguppy = pathHScentral + @"\" + "Backup" + @"\" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_METS.csv";
 
                     string fileMETS_ENV = WPF_GENERIC.STRING.fileTOtext(pathMETS, "");
                     WPF_GENERIC.VOID.textTOfile(pathMETSguppy, fileMETS_ENV);
