@@ -32,10 +32,10 @@ namespace IXRETRA
                 {
                     string pathHScentral = HScentral + @"\" + @"METS";
                     string pathMETS = pathHScentral + @"\" + "METS.csv";
-                    string pathMETSguppy = pathHScentral + @"\" + "Backup" + @"\" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_METS.csv";
+                    string pathMETSbackup = pathHScentral + @"\" + "Backup" + @"\" + DateTime.Now.ToString("yyyyMMddHHmmss") + "_METS.csv";
 
-                    string fileMETS_ENV = WPF_GENERIC.STRING.fileTOtext(pathMETS, "");
-                    WPF_GENERIC.VOID.textTOfile(pathMETSguppy, fileMETS_ENV);
+                    string fileMETS_original = WPF_GENERIC.STRING.fileTOtext(pathMETS, "");
+                    WPF_GENERIC.VOID.textTOfile(pathMETSbackup, fileMETS_original);
 
                     string fileMETS_OBJ = WPF_GENERIC.STRING.fileTOtext(pathMETS, "");
                     string fileMETS_BAG = MASTER(HScentral).save(fileMETS_OBJ, "");
