@@ -1364,9 +1364,9 @@ http://www.jword.jp/install/agreement.htm"
                 public static void test(string text)
                 {
                     string ContainerName = DateTime.Now.ToString();
-                    string modokasitext = Encrypt(CreateKey(ContainerName, true), text, "");
-                    string kanzentext = CreateKey(ContainerName, false);
-                    Decrypt(modokasitext, kanzentext, "");
+                    string encryptedtext = Encrypt(CreateKey(ContainerName, true), text, "");
+                    string privatekey = CreateKey(ContainerName, false);
+                    Decrypt(encryptedtext, privatekey, "");
                     DeleteKeys(ContainerName);
                 }
 
@@ -1415,18 +1415,18 @@ http://www.jword.jp/install/agreement.htm"
                     {
                         RSACryptoServiceProvider csp = new RSACryptoServiceProvider();
                         int 暗号化が許される文字数 = csp.KeySize / 8 - 11;
-                        string 暗号化できる文字数
+                        string 共通鍵
                             = "";
-                        while (暗号化が許される文字数 > Encoding.UTF8.GetByteCount(暗号化できる文字数))
+                        while (暗号化が許される文字数 > Encoding.UTF8.GetByteCount(共通鍵))
                         {
-                            暗号化できる文字数 = 暗号化できる文字数 + Membership.GeneratePassword(8, 0);
+                            共通鍵 = 共通鍵 + Membership.GeneratePassword(8, 0);
                         }
-                        while (Encoding.UTF8.GetByteCount(暗号化できる文字数) >= 暗号化が許される文字数)
+                        while (Encoding.UTF8.GetByteCount(共通鍵) >= 暗号化が許される文字数)
                         {
-                            暗号化できる文字数 = 暗号化できる文字数.Substring(0, 暗号化できる文字数.Length - 1);
+                            共通鍵 = 共通鍵.Substring(0, 共通鍵.Length - 1);
                         }
 
-                        string 暗号化された文章 = SOLRIDOR_NETstandard.GENERIC.STRING.EncryptString(HStext, 暗号化できる文字数);
+                        string 暗号化された文章 = SOLRIDOR_NETstandard.GENERIC.STRING.EncryptString(HStext, 共通鍵);
 
 
 
@@ -1436,7 +1436,7 @@ http://www.jword.jp/install/agreement.htm"
 
                         string moji;
                         暗号化された鍵 = Convert.ToBase64String(
-                            csp.Encrypt(Encoding.UTF8.GetBytes(暗号化できる文字数),
+                            csp.Encrypt(Encoding.UTF8.GetBytes(共通鍵),
                             false));
                         string[] buhin = new string[COUNT];
                         buhin[KEY] = 暗号化された鍵;
@@ -1472,9 +1472,9 @@ http://www.jword.jp/install/agreement.htm"
                         string 復号された文字列 = "";
 
                         csp.FromXmlString(PrivateKey);
-                        byte[] idenkougoup = System.Convert.FromBase64String(暗号化された鍵);
-                        byte[] kiden = csp.Decrypt(idenkougoup, false);
-                        復号された文字列 = Encoding.UTF8.GetString(kiden);
+                        byte[] 暗号化された鍵のバイト列 = System.Convert.FromBase64String(暗号化された鍵);
+                        byte[] 復号された鍵のバイト列 = csp.Decrypt(暗号化された鍵のバイト列, false);
+                        復号された文字列 = Encoding.UTF8.GetString(復号された鍵のバイト列);
 
                         string moji;
                         moji = SOLRIDOR_NETstandard.GENERIC.STRING.DecryptString(暗号化された文章, 復号された文字列);
