@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 using SOLRIDOR_NETstandard;
 
 namespace IXRETRA
@@ -38,8 +37,7 @@ namespace IXRETRA
                     return obj;
                 }
 
-                static async System.Threading.Tasks.Task<bool>
-                SAVE(string central)
+                static bool SAVE(string central)
                 {
                     string folder = "KCAL_AdditionEnergy";
                     string file = "KCAL_AdditionEnergy.csv";

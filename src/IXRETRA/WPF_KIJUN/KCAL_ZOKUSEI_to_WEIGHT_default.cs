@@ -1,5 +1,4 @@
 using System;
-using System.Threading.Tasks;
 using SOLRIDOR_NETstandard;
 
 namespace IXRETRA
@@ -36,8 +35,7 @@ namespace IXRETRA
                     return obj;
                 }
 
-                static async System.Threading.Tasks.Task<bool>
-                SAVE(string central)
+                static bool SAVE(string central)
                 {
                     string folder = "KCAL_ZOKUSEItoWEIGHTdefault";
                     string file = "KCAL_ZOKUSEItoWEIGHTdefault.csv";
