@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SOLRIDOR_NETstandard;
-using KIJUN_CODE = SOLRIDOR_NETstandard.KIJUN;
 using FIVE_CODE = SOLRIDOR_NETstandard.KIJUN.FIVE_EIYO;
-using ISO_5218 = IXRETRA.WPF_KIJUN.ZOKUSEI;
 
 namespace IXRETRA
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SOLRIDOR_NETstandard;
-using KIJUN_code = SOLRIDOR_NETstandard.KIJUN;
-using ISO_5218 = IXRETRA.WPF_KIJUN.ZOKUSEI;
 
 namespace IXRETRA
 {
