@@ -66,8 +66,7 @@ namespace IXRETRA
 
                 public static double Accumulation_level(string central, int age, int level)
                 {
-                    textbag t = MASTER(central);
-                    return KIJUN.KCAL.ACCUMULATION_LEVEL.Accumulation_level(t, age, level);
+                    return KIJUN.KCAL.ACCUMULATION_LEVEL.Accumulation_level(MASTER(central), age, level);
                 }
             }
         }

@@ -62,8 +62,7 @@ namespace IXRETRA
 
                 public static double ADDITION_energy(string central, Dictionary<string, List<string>> zokuseiTOaddition, string zokusei, string addition, double err)
                 {
-                    textbag AdditionEnergyMASTER = MASTER(central);
-                    return KIJUN.KCAL.ADDITION_ENERGY.ADDITION_energy(AdditionEnergyMASTER, zokuseiTOaddition
+                    return KIJUN.KCAL.ADDITION_ENERGY.ADDITION_energy(MASTER(central), zokuseiTOaddition
                  , zokusei, addition, err);
                 }
             }

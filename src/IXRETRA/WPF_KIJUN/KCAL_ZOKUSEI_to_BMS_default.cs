@@ -60,8 +60,7 @@ namespace IXRETRA
 
                 public static double ZOKUSEItoBMSdefault(string central, string zokusei, int age, double err)
                 {
-                    textbag hs_bag = MASTER(central);
-                    return KIJUN.KCAL.ZOKUSEI_TO_BMSdefault.ZOKUSEItoBMSdefault(hs_bag, zokusei, age, err);
+                    return KIJUN.KCAL.ZOKUSEI_TO_BMSdefault.ZOKUSEItoBMSdefault(MASTER(central), zokusei, age, err);
                 }
             }
         }

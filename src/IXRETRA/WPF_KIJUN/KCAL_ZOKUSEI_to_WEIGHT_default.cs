@@ -60,8 +60,7 @@ namespace IXRETRA
 
                 public static double ZOKUSEItoWEIGHTdefault(string central, string zokusei, int age, double err)
                 {
-                    textbag hs_bag = MASTER(central);
-                    return KIJUN.KCAL.ZOKUSEI_TO_WEIGHT_default.ZOKUSEItoWEIGHTdefault(hs_bag, zokusei, age, err);
+                    return KIJUN.KCAL.ZOKUSEI_TO_WEIGHT_default.ZOKUSEItoWEIGHTdefault(MASTER(central), zokusei, age, err);
                 }
             }
         }
