@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Office.Interop.Excel;
-using Excel = Microsoft.Office.Interop.Excel;
-
-using System.Runtime.InteropServices;
-
 
 namespace IXRETRA
 {
@@ -64,7 +60,6 @@ namespace IXRETRA
                 //Workbookを開く
                 Microsoft.Office.Interop.Excel.Workbook HSwb = x.Workbooks.Add( System.Reflection.Missing.Value);
 
-                Microsoft.Office.Interop.Excel.Worksheet HSws = (Microsoft.Office.Interop.Excel.Worksheet)x.Worksheets[1];
                 for (int i = 0; i < HSpath.Count; i++)
                 {
                     Microsoft.Office.Interop.Excel.Workbook wb = x.Workbooks.Open(HSpath[i]);

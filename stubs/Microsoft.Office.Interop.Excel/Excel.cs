@@ -6,7 +6,6 @@ namespace Microsoft.Office.Interop.Excel
     {
         bool Visible { get; set; }
         Workbooks Workbooks { get; }
-        Sheets Worksheets { get; }
         void Quit();
     }
     public interface Workbooks
@@ -24,8 +23,5 @@ namespace Microsoft.Office.Interop.Excel
         int Count { get; }
         object this[object Index] { get; }
         void Copy(object Before, object After);
-    }
-    public interface Worksheet
-    {
     }
 }
