@@ -1087,10 +1087,10 @@ namespace IXRETRA
                     OperatingSystem os = Environment.OSVersion;
                     if (os.Platform == PlatformID.Win32NT)
                     {
-                        decimal dec64 = os.Version.Major;
-                        dec64 = dec64 + 0.1m * os.Version.Minor;
+                        decimal osversion = os.Version.Major;
+                        osversion = osversion + 0.1m * os.Version.Minor;
 
-                        if (6.1m <= dec64 && dec64 <= 10)
+                        if (6.1m <= osversion && osversion <= 10)
                         {
                             System.Windows.Forms.MessageBox.Show(
 @"JWord は、特定のキーワードで目的の Web サイトに素早くアクセスするためのサービスです。
